@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Castle.Core.Configuration;
+using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using Castle.Windsor.Configuration.Interpreters;
 using NMvp.Configuration;
@@ -39,9 +40,9 @@ namespace NMvp.Configuration
             WindsorContainer container = new WindsorContainer();
             resolver.cont = container;
 
-            container.Kernel.AddComponentInstance("IHost", typeof(IHost), host);
-            container.Kernel.AddComponentInstance("ConfigurationContext", config);
-            container.Kernel.AddComponentInstance("SecurityContext", typeof(ISecurityContext), securityContext);
+            container.Register(Component.For(typeof(IHost)).Named("IHost").Instance(host));
+            container.Register(Component.For<Config>().Named("ConfigurationContext").Instance(config));
+            container.Register(Component.For(typeof(ISecurityContext)).Named("SecurityContext").Instance(securityContext));
             List<string> enlistedPresenters = new List<string>();
 
             // Register our Presenters with the container
@@ -82,15 +83,15 @@ namespace NMvp.Configuration
                         throw new InvalidOperationException("The view is invalid and returned null for the Contract type: " + contract.FullName);
                     }
 
-                    container.Kernel.AddComponentInstance(contract.Name, contract, viewInstance);
+                    container.Register(Component.For(contract).Named(contract.Name).Instance(viewInstance));
                 }
                 else if (viewType != null)  // else, do the usual
                 {
-                    container.AddComponent(contract.Name, contract, viewType);
+                    container.Register(Component.For(contract).Named(contract.Name).ImplementedBy(viewType));
                 }
 
                 // register the presenter itself
-                container.AddComponent(presenter.Name, presenterType, presenter);
+                container.Register(Component.For(presenterType).Named(presenter.Name).ImplementedBy(presenter));
 
                 // enlist the presenters for the container so we can register them with Host presenter
                 enlistedPresenters.Add("${" + presenter.Name + "}");
@@ -98,9 +99,9 @@ namespace NMvp.Configuration
 
             // register the host presenter (creates our dependency)
             MutableConfiguration configuration = new MutableConfiguration("HostPresenter");
-            IConfiguration parameters = configuration.Children.Add(new MutableConfiguration("parameters"));
-            IConfiguration enlistedPresentersChild = parameters.Children.Add(new MutableConfiguration("enlistedPresenters"));
-            IConfiguration array = enlistedPresentersChild.Children.Add(new MutableConfiguration("array"));
+            MutableConfiguration parameters = configuration.CreateChild("parameters");
+            MutableConfiguration enlistedPresentersChild = parameters.CreateChild("enlistedPresenters");
+            MutableConfiguration array = enlistedPresentersChild.CreateChild("array");
 
             foreach (string presenterStr in enlistedPresenters)
             {
@@ -108,7 +109,7 @@ namespace NMvp.Configuration
             }
 
             container.Kernel.ConfigurationStore.AddComponentConfiguration("HostPresenter", configuration);
-            container.AddComponent("HostPresenter", typeof(HostPresenter), typeof(HostPresenter));
+            container.Register(Component.For<HostPresenter>().Named("HostPresenter"));
 
             return resolver;
         }
