@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using NMvp.QualityTools;
 using Xunit;
 
 namespace NMvp.Tests
@@ -9,7 +10,7 @@ namespace NMvp.Tests
         [Fact]
         public void HostPresenterHoldsPresentersWithTheirViews()
         {
-            IHost host = new SampleHost();
+            IHost host = MockFactory.CreateHostMock();
             SecurityContext context = new SecurityContext();
             CustomerView customerView = new CustomerView();
             ContractViewCollection views = new ContractViewCollection { customerView };
@@ -31,13 +32,13 @@ namespace NMvp.Tests
         {
             string path = Samples.WriteConfig(Samples.TwoTriads.Replace("NMvp.Tests.OrderPresenter", "NMvp.Tests.Missing"));
 
-            Assert.Throws<ArgumentNullException>(() => Resolver.Get(new SecurityContext(), new SampleHost(), path));
+            Assert.Throws<ArgumentNullException>(() => Resolver.Get(new SecurityContext(), MockFactory.CreateHostMock(), path));
         }
 
         [Fact]
         public void HostRaisesCathegoryChangedOnlyOnSwitch()
         {
-            IHost host = new SampleHost();
+            IHost host = MockFactory.CreateHostMock();
             int changes = 0;
             host.OnCathegoryChanged += (sender, e) => changes++;
 

@@ -59,9 +59,38 @@ namespace NMvp.Tests
         public string Username { get; set; }
     }
 
-    public class SampleHost : Host
+    public interface IOrderLineView : IContainerItem
     {
-        public override bool IsValid { get; set; }
+        decimal Amount { get; set; }
+    }
+
+    public interface IOrderLines : IContainer
+    {
+    }
+
+    internal interface IHiddenView : IContract
+    {
+    }
+
+    public class OrderLinePresenter : PresenterBase
+    {
+        public OrderLinePresenter(IOrderLineView view)
+        {
+            View = view;
+        }
+
+        public IOrderLineView View { get; private set; }
+        public bool Loaded { get; private set; }
+
+        public override void Init(bool isFirstCall)
+        {
+            View.Amount = 1;
+        }
+
+        public override void Load(bool isFirstCall)
+        {
+            Loaded = isFirstCall && View.Amount == 1;
+        }
     }
 
     public static class Samples

@@ -349,7 +349,7 @@ namespace NMvp.QualityTools
             //create our assembly
             CompilerResults cr = cscp.CompileAssemblyFromSource(cp, new string[] { code });
             CompilerErrorCollection errors = cr.Errors;
-            if (errors.Count > 0)
+            if (errors.HasErrors)
             {
                 //we've got a problem.
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
