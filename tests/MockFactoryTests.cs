@@ -22,6 +22,15 @@ namespace NMvp.Tests
             Assert.Equal("Orders", view.Title);
             Assert.True(view.IsValid);
             Assert.Equal(1, saved);
+
+            IOrderDetailView detail = MockFactory.CreateViewMock<IOrderDetailView>();
+            int number = 0;
+            detail.Saved += (sender, e) => saved++;
+            detail.Numbered += (sender, e) => number = e.Number;
+            ((EventRaiser)detail).RaiseEvent("Saved", EventArgs.Empty);
+            ((EventRaiser)detail).RaiseEvent("Numbered", new OrderEventArgs { Number = 7 });
+            Assert.Equal(2, saved);
+            Assert.Equal(7, number);
         }
 
         [Fact]

@@ -10,6 +10,16 @@ namespace NMvp.Tests
         event EventHandler Saved;
     }
 
+    public class OrderEventArgs : EventArgs
+    {
+        public int Number { get; set; }
+    }
+
+    public interface IOrderDetailView : IOrderView
+    {
+        event EventHandler<OrderEventArgs> Numbered;
+    }
+
     public interface ICustomerView : IContract
     {
     }

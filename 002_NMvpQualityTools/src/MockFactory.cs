@@ -234,7 +234,7 @@ namespace NMvp.QualityTools
 
             CodeMemberMethod cmm = new CodeMemberMethod();
             cmm.Name = "Raise" + name;
-            cmm.Parameters.Add(new CodeParameterDeclarationExpression(typeof(EventArgs), "eventArgs"));
+            cmm.Parameters.Add(new CodeParameterDeclarationExpression(type.GetMethod("Invoke").GetParameters()[1].ParameterType, "eventArgs"));
             cmm.Attributes = MemberAttributes.Public;
 
             cmm.Statements.Add(new CodeSnippetStatement("if (" + name + "!=null){"));
@@ -265,10 +265,13 @@ namespace NMvp.QualityTools
                 }
             }
 
-            EventInfo[] eis = viewType.GetEvents();
-            foreach (EventInfo ei in eis)
+            foreach (Type t in ts)
             {
-                CreateEvent(cls, ei.Name, ei.EventHandlerType);
+                EventInfo[] eis = t.GetEvents();
+                foreach (EventInfo ei in eis)
+                {
+                    CreateEvent(cls, ei.Name, ei.EventHandlerType);
+                }
             }
         }
 
