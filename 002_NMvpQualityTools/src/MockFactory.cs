@@ -263,10 +263,7 @@ namespace NMvp.QualityTools
                 {
                     CreateProperty(cls, pi.Name, pi.PropertyType, (pi.CanRead && pi.CanWrite) ? GetSetTypes.ReadWrite : pi.CanRead ? GetSetTypes.ReadOnly : GetSetTypes.WriteOnly);
                 }
-            }
 
-            foreach (Type t in ts)
-            {
                 EventInfo[] eis = t.GetEvents();
                 foreach (EventInfo ei in eis)
                 {
